@@ -717,7 +717,7 @@ public class Game_PlayerCtrl : MonoBehaviour {
 		} else if(Mathf.Min(Mathf.Abs(y - Game_StageInit.fldh*16 - Game_FieldScrl.scry), 
 		             Mathf.Abs(y - Game_FieldScrl.scry),
 		             Mathf.Abs(y + Game_StageInit.fldh*16 - Game_FieldScrl.scry))
-		   				== Mathf.Abs(y - Game_StageInit.fldh*16 - Game_FieldScrl.scry)) {
+		   				== Mathf.Abs(y - Game_FieldScrl.scry)) {
 			ai = y;
 		} else {
 			ai = y + Game_StageInit.fldh*16;
