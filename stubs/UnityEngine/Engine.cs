@@ -32,7 +32,7 @@ namespace UnityEngine
         /// the destroys and a scene change that the frame asked for.</summary>
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (!behaviour.started)
                 {
@@ -40,7 +40,7 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
-            CircleCollider2D[] colliders = Live<CircleCollider2D>();
+            CircleCollider2D[] colliders = Object.FindObjectsOfType<CircleCollider2D>();
             for (int i = 0; i < colliders.Length; i++)
             {
                 for (int j = i + 1; j < colliders.Length; j++)
@@ -52,7 +52,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 Send(behaviour, "Update");
             }
@@ -114,11 +114,6 @@ namespace UnityEngine
                 Send(component, "Awake");
             }
             return copy;
-        }
-
-        private static T[] Live<T>()
-        {
-            return objects.SelectMany(o => o.components).OfType<T>().ToArray();
         }
 
         private static bool Kept(GameObject o)
