@@ -25,6 +25,7 @@ public class GameTests
         }
         Assert.Equal((2, 1), (Play.Chip(3, 26), Play.Chip(2, 26)));
         Assert.Equal(45 * 45, GameObject.Find("BGParent_Main").transform.childCount);
+        Assert.Equal(0f, Play.Player.transform.position.y, 3);
         Assert.Contains("CharParent_FloorI: FIELD 01", Play.Do("run 239"));
         Assert.Contains("CharParent_FloorI: \n", screen = Play.Do("run 1"));
         Assert.Contains("music: bgm02", screen);
