@@ -9,9 +9,6 @@ public class Ranking_ButtonCtrl : MonoBehaviour {
 
     private int pbn;
     private int pbc;
-    private float scrx;
-    private float scry;
-    private float scrz;
     private int ranklc;
     private SoundManager soundM;
 
