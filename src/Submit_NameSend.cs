@@ -4,7 +4,6 @@ using UnityEngine.UI;
 public class Submit_NameSend : MonoBehaviour {
 
     private bool submitf;
-    private string name;
     private InputField nameIF;
     private Text yscoreT;
     private QuickRanking rankQR;
@@ -25,8 +24,7 @@ public class Submit_NameSend : MonoBehaviour {
         // The flag allows one save per scene visit, even if the button is pressed again.
         if(!submitf){
             submitf = true;
-            name = nameIF.text;
-            rankQR.SaveRanking(name, Game_FinishJudge.score, null);
+            rankQR.SaveRanking(nameIF.text, Game_FinishJudge.score, null);
         }
     }
 }
