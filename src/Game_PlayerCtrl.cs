@@ -112,7 +112,7 @@ public class Game_PlayerCtrl : MonoBehaviour {
 									// その他エサ
 									soundM.sePlay(7, 0.75f);
 									// Tiles 22..25 map to BGM 9..12 and to itn 1..4. itt is set to
-									// 500 frames.
+									// 500 ticks of 3 frames.
 									soundM.bgmPlay(playa[plh,1]-13,0.5f);
 									Game_FinishJudge.itn=playa[plh,1]-21;
 									Game_FinishJudge.itt=10*50;
@@ -498,7 +498,6 @@ public class Game_PlayerCtrl : MonoBehaviour {
 						break;
 					}
 				} else {
-					#pragma warning disable
 					// 停止
 					switch(plh) {
 					case 0	: plSR.sprite=Kiuri_Chr[ 0]; plSR.flipX=false;  break;
@@ -506,7 +505,6 @@ public class Game_PlayerCtrl : MonoBehaviour {
 					case 2	: plSR.sprite=Kiuri_Chr[ 2]; plSR.flipX=true;  break;
 					case 3	: plSR.sprite=Kiuri_Chr[ 2]; plSR.flipX=false; break;
 					}
-					#pragma warning restore
 				}
 				
 				// 無敵処理
@@ -766,7 +764,7 @@ public class Game_PlayerCtrl : MonoBehaviour {
 			default	: pls  =16; break; }
 			// 種別による速度補正
 			switch(num) {
-			case 1	: pls=pls;              break;
+			case 1	: break;
 			case 2	: pls  =pls+1; break; 
 			case 3	: pls  =pls+1; break; 
 			case 4	: pls  =pls+2; break; 
