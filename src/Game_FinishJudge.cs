@@ -139,22 +139,21 @@ public class Game_FinishJudge : MonoBehaviour
                         for (int i = 0; i < Game_StageInit.flditc; i++)
                         {
                             // Restores the stage group's base tile: stage 0-2 gives 1, 3-5 gives
-                            // 4, 6-8 gives 7. stage/3 is already integer division, so FloorToInt
-                            // has nothing left to round.
-                            Game_StageInit.fld[Game_StageInit.fldit[i, 1] * Game_StageInit.fldw + Game_StageInit.fldit[i, 0]] = Mathf.FloorToInt(stage / 3) * 3 + 1;
-                            mainBGP.SetChip(Game_StageInit.fldit[i, 0], Game_StageInit.fldit[i, 1], Mathf.FloorToInt(stage / 3) * 3 + 1, 1f, 1f, 1f);
+                            // 4, 6-8 gives 7.
+                            Game_StageInit.fld[Game_StageInit.fldit[i, 1] * Game_StageInit.fldw + Game_StageInit.fldit[i, 0]] = (stage / 3) * 3 + 1;
+                            mainBGP.SetChip(Game_StageInit.fldit[i, 0], Game_StageInit.fldit[i, 1], (stage / 3) * 3 + 1, 1f, 1f, 1f);
 
                             if (Game_StageInit.fldit[i, 1] < 15)
                             {
-                                mainBGP.SetChip(Game_StageInit.fldit[i, 0], Game_StageInit.fldit[i, 1] + Game_StageInit.fldh, Mathf.FloorToInt(stage / 3) * 3 + 1, 1f, 1f, 1f);
+                                mainBGP.SetChip(Game_StageInit.fldit[i, 0], Game_StageInit.fldit[i, 1] + Game_StageInit.fldh, (stage / 3) * 3 + 1, 1f, 1f, 1f);
                             }
                             if (Game_StageInit.fldit[i, 0] < 15)
                             {
-                                mainBGP.SetChip(Game_StageInit.fldit[i, 0] + Game_StageInit.fldw, Game_StageInit.fldit[i, 1], Mathf.FloorToInt(stage / 3) * 3 + 1, 1f, 1f, 1f);
+                                mainBGP.SetChip(Game_StageInit.fldit[i, 0] + Game_StageInit.fldw, Game_StageInit.fldit[i, 1], (stage / 3) * 3 + 1, 1f, 1f, 1f);
                             }
                             if (Game_StageInit.fldit[i, 1] < 15 && Game_StageInit.fldit[i, 0] < 15)
                             {
-                                mainBGP.SetChip(Game_StageInit.fldit[i, 0] + Game_StageInit.fldw, Game_StageInit.fldit[i, 1] + Game_StageInit.fldh, Mathf.FloorToInt(stage / 3) * 3 + 1, 1f, 1f, 1f);
+                                mainBGP.SetChip(Game_StageInit.fldit[i, 0] + Game_StageInit.fldw, Game_StageInit.fldit[i, 1] + Game_StageInit.fldh, (stage / 3) * 3 + 1, 1f, 1f, 1f);
                             }
                         }
                     }
@@ -203,7 +202,7 @@ public class Game_FinishJudge : MonoBehaviour
                         charFlI.SetText("FIELD CLEAR", 1f, 1f, 1f);
                         // Time bonus is a third of remaining time, e.g. 1000 left gives 333
                         // points.
-                        score += Mathf.FloorToInt(timer / 3);
+                        score += timer / 3;
                         DrawScore(score);
                         soundM.bgmPlay(13, 0.5f);
                         clearc = 240;

@@ -67,21 +67,21 @@ public class Game_PlayerCtrl : MonoBehaviour {
 
 						// 下地判定
 						// ※移動を阻害するのは、1-21:黒、27-29:白、31:壁
-						playa[0,0]=Game_StageInit.fld[(int)Mathf.Floor((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx-8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[0,0]=Game_StageInit.fld[((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx-8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
 						// For each direction, index 0 and 2 sample the two corners of the leading
 						// edge and index 1 samples its centre. Walls are tested on the corners and
 						// items on the centre.
-						playa[0,1]=Game_StageInit.fld[(int)Mathf.Floor((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[0,2]=Game_StageInit.fld[(int)Mathf.Floor((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+7+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[1,0]=Game_StageInit.fld[(int)Mathf.Floor((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx-8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[1,1]=Game_StageInit.fld[(int)Mathf.Floor((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[1,2]=Game_StageInit.fld[(int)Mathf.Floor((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+7+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[2,0]=Game_StageInit.fld[(int)Mathf.Floor((ply-8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[2,1]=Game_StageInit.fld[(int)Mathf.Floor((ply+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[2,2]=Game_StageInit.fld[(int)Mathf.Floor((ply+7+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[3,0]=Game_StageInit.fld[(int)Mathf.Floor((ply-8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[3,1]=Game_StageInit.fld[(int)Mathf.Floor((ply+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
-						playa[3,2]=Game_StageInit.fld[(int)Mathf.Floor((ply+7+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[0,1]=Game_StageInit.fld[((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[0,2]=Game_StageInit.fld[((ply-9+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+7+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[1,0]=Game_StageInit.fld[((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx-8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[1,1]=Game_StageInit.fld[((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[1,2]=Game_StageInit.fld[((ply+8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+7+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[2,0]=Game_StageInit.fld[((ply-8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[2,1]=Game_StageInit.fld[((ply+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[2,2]=Game_StageInit.fld[((ply+7+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx-9+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[3,0]=Game_StageInit.fld[((ply-8+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[3,1]=Game_StageInit.fld[((ply+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+						playa[3,2]=Game_StageInit.fld[((ply+7+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+8+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
 
 
 						// 移動位置確定
@@ -140,19 +140,19 @@ public class Game_PlayerCtrl : MonoBehaviour {
 									// Every item tile is overwritten with (stage/3)*3+1, which has
 									// the form 3k+1 and so never blocks. This clears all items,
 									// not only the one that was touched.
-									Game_StageInit.fld[Game_StageInit.fldit[ai,1]*Game_StageInit.fldw+Game_StageInit.fldit[ai,0]]=Mathf.FloorToInt(Game_FinishJudge.stage/3)*3+1;
-									mainBGP.SetChip(Game_StageInit.fldit[ai,0],Game_StageInit.fldit[ai,1],Mathf.FloorToInt(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
+									Game_StageInit.fld[Game_StageInit.fldit[ai,1]*Game_StageInit.fldw+Game_StageInit.fldit[ai,0]]=(Game_FinishJudge.stage/3)*3+1;
+									mainBGP.SetChip(Game_StageInit.fldit[ai,0],Game_StageInit.fldit[ai,1],(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
 									// Coordinates below 15 also have a second drawn copy one field
 									// further along, so the mirrored chip has to be rewritten as
 									// well.
 									if(Game_StageInit.fldit[ai,1]<15) {
-										mainBGP.SetChip(Game_StageInit.fldit[ai,0],Game_StageInit.fldit[ai,1]+Game_StageInit.fldh,Mathf.FloorToInt(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
+										mainBGP.SetChip(Game_StageInit.fldit[ai,0],Game_StageInit.fldit[ai,1]+Game_StageInit.fldh,(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
 									}
 									if(Game_StageInit.fldit[ai,0]<15) {
-										mainBGP.SetChip(Game_StageInit.fldit[ai,0]+Game_StageInit.fldw,Game_StageInit.fldit[ai,1],Mathf.FloorToInt(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
+										mainBGP.SetChip(Game_StageInit.fldit[ai,0]+Game_StageInit.fldw,Game_StageInit.fldit[ai,1],(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
 									}
 									if(Game_StageInit.fldit[ai,1]<15 && Game_StageInit.fldit[ai,0]<15) {
-										mainBGP.SetChip(Game_StageInit.fldit[ai,0]+Game_StageInit.fldw,Game_StageInit.fldit[ai,1]+Game_StageInit.fldh,Mathf.FloorToInt(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
+										mainBGP.SetChip(Game_StageInit.fldit[ai,0]+Game_StageInit.fldw,Game_StageInit.fldit[ai,1]+Game_StageInit.fldh,(Game_FinishJudge.stage/3)*3+1,1.0f,1.0f,1.0f);
 									}
 								}
 							}
@@ -367,7 +367,7 @@ public class Game_PlayerCtrl : MonoBehaviour {
 					plr=true;
 					// 移動先の下地
 					playa[0,0]=Game_StageInit.fld[
-					        (int)Mathf.Floor((ply+(Mathf.RoundToInt(pls*Game_PlayerBorn.b_an[plh,1]))+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + (int)Mathf.Floor((plx+(Mathf.RoundToInt(pls*Game_PlayerBorn.b_an[plh,0]))+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
+					        ((ply+(Mathf.RoundToInt(pls*Game_PlayerBorn.b_an[plh,1]))+(Game_StageInit.fldh)*16)/16)%(Game_StageInit.fldh)  * Game_StageInit.fldw + ((plx+(Mathf.RoundToInt(pls*Game_PlayerBorn.b_an[plh,0]))+(Game_StageInit.fldw)*16)/16)%Game_StageInit.fldw];
 					// If the bullet hits a wall, pld becomes 1, and the counter section below
 					// destroys it in the same frame.
 					if(1<=playa[0,0] && playa[0,0]<22 && playa[0,0]%3!=1) {
@@ -477,22 +477,22 @@ public class Game_PlayerCtrl : MonoBehaviour {
 					}
 				} else if(0<pla) {
 					// 射撃
-					plSR.sprite=Kiuri_Chr[Mathf.Min(plh,2)*3+(int)(2-Mathf.Floor(pla/2))+10];
+					plSR.sprite=Kiuri_Chr[Mathf.Min(plh,2)*3+(2-pla/2)+10];
 					plSR.flipX= plh==2?true:false;
 				} else if(plr==true) {
 					// 移動
 					switch(plh) {
 					case 0: case 1:
 						// 上下移動時
-						plSR.sprite=Kiuri_Chr[plh*2+(int)(Mathf.Floor(anic/3)%2)+3];
-						plSR.flipX= 2<=Mathf.Floor(anic/3)?true:false;
+						plSR.sprite=Kiuri_Chr[plh*2+(anic/3)%2+3];
+						plSR.flipX= 2<=anic/3?true:false;
 						break;
 					case 2: case 3:
 						// 左右移動時
-						if(Mathf.Floor(anic/3)==3) {
+						if(anic/3==3) {
 							plSR.sprite=Kiuri_Chr[8];
 						} else {
-							plSR.sprite=Kiuri_Chr[(int)Mathf.Floor(anic/3)+7];
+							plSR.sprite=Kiuri_Chr[(anic/3)+7];
 						}
 						plSR.flipX= plh==2?true:false;
 						break;
@@ -543,22 +543,22 @@ public class Game_PlayerCtrl : MonoBehaviour {
 					}
 				} else if(0<pla) {
 					// 射撃
-					plSR.sprite=Yakiu_Chr[(pln-1)*19+Mathf.Min(plh,2)*3+(int)(2-Mathf.Floor(pla/2))+8];
+					plSR.sprite=Yakiu_Chr[(pln-1)*19+Mathf.Min(plh,2)*3+(2-pla/2)+8];
 					plSR.flipX= plh==2?true:false;
 				} else if(plr==true) {
 					// 移動
 					switch(plh) {
 					case 0: case 1:
 						// 上下移動時
-						plSR.sprite=Yakiu_Chr[(pln-1)*19+plh*2+(int)(Mathf.Floor(anic/3)%2)+1];
-						plSR.flipX= 2<=Mathf.Floor(anic/3)?true:false;
+						plSR.sprite=Yakiu_Chr[(pln-1)*19+plh*2+(anic/3)%2+1];
+						plSR.flipX= 2<=anic/3?true:false;
 						break;
 					case 2: case 3:
 						// 左右移動時
-						if(Mathf.Floor(anic/3)==3) {
+						if(anic/3==3) {
 							plSR.sprite=Yakiu_Chr[(pln-1)*19+6];
 						} else {
-							plSR.sprite=Yakiu_Chr[(pln-1)*19+(int)Mathf.Floor(anic/3)+5];
+							plSR.sprite=Yakiu_Chr[(pln-1)*19+(anic/3)+5];
 						}
 						plSR.flipX= plh==2?true:false;
 						break;

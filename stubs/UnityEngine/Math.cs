@@ -81,16 +81,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
 
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
         /// <summary>Halves go to the even number, as in the engine.</summary>
         public static int RoundToInt(float f)
         {
