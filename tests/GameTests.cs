@@ -1,4 +1,4 @@
-// One test a job for play (jobs 4-13), then the rules they rest on. The start is chip (1, 28),
+// Play on a field first, then the rules it rests on. The start is chip (1, 28),
 // field pixels (24, 456); chips 3-4 of rows 25-26 are a pillar of wall.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// One test a job for the screens around play (jobs 1-3 and 14-17), then the rules they rest on.
+// The screens around play first, then the rules they rest on.
 using System;
 using UnityEngine;
 using Xunit;
