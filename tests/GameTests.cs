@@ -8,7 +8,7 @@ public class GameTests
 {
     private static string Take(int item)
     {
-        Game_StageInit.fld[28 * 30 + 2] = item;
+        Game_StageInit.fld[28 * Game_StageInit.fldw + 2] = item;
         Play.Do("hold Arrow_X 1");
         Play.Ticks(1);
         return Play.Do("release Arrow_X");
@@ -164,7 +164,7 @@ public class GameTests
     {
         Play.Field(0);
         Play.Park();
-        Game_StageInit.fld[22 * 30 + 7] = item;
+        Game_StageInit.fld[22 * Game_StageInit.fldw + 7] = item;
         Assert.Contains("music: bgm" + (item - 13).ToString("D2"), Take(item));
         Assert.Equal((10, item - 21), (Game_FinishJudge.score, Game_FinishJudge.itn));
         Assert.Equal(1, Play.Chip(7, 22));
